@@ -1,0 +1,345 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+namespace WindowsGame1
+{
+    /// <summary>
+    /// Runs the game loop: Update moves the projectile and one enemy at a time and counts waves,
+    /// and Draw also ends the round by setting g to 0 on a win or loss.
+    /// </summary>
+    public class Game1 : Microsoft.Xna.Framework.Game
+    {
+        GraphicsDeviceManager graphics;
+        SpriteBatch spriteBatch;
+        ClassSprite mySprite1l;
+        ClassSprite mySprite1s1;
+        ClassSprite mySprite1a1;
+        SpriteFont Font1;
+        Texture2D mySpriteTexturea, mySpriteTexturel, mySpriteTextures, myHPBar;
+        Texture2D mySpriteTexture, mySpriteTexture1, mySpriteTexture2, mySpriteTexture3;
+        KeyboardState oldState;
+        /// <summary>
+        /// The pc values are texture sizes in pixels, used only to center sprites and place arrows;
+        /// they must match the loaded images or centering drifts.
+        /// </summary>
+        int myCurrentHP = 5, pcWl = 139, pcHl = 139, pcWs = 87, pcHs = 85;
+        int pcWa = 50, pcHa = 50, pcW = 50, pcH = 34, pcW2 = 34, pcH2 = 50;
+        /// <summary>
+        /// Dir is 0 down, 1 up, 2 right, 3 left; g is 1 while playing; n counts the waves still to
+        /// spawn; x holds the last random spawn side.
+        /// </summary>
+        int Dir = 3, g = 1, n = 20 , x =0;
+        public Game1() 
+        {
+            graphics = new GraphicsDeviceManager(this);
+            Content.RootDirectory = "Content";
+        }
+        protected override void Initialize()
+        {
+            base.Initialize();
+        }
+        protected override void LoadContent()
+        {
+            spriteBatch = new SpriteBatch(GraphicsDevice);
+
+            mySpriteTexturea = Content.Load<Texture2D>("fishbone");
+            mySpriteTexturel = Content.Load<Texture2D>("MIMI");
+            mySpriteTextures = Content.Load<Texture2D>("SMALL");
+
+            mySpriteTexture = Content.Load<Texture2D>("arrow_down");
+            mySpriteTexture1 = Content.Load<Texture2D>("arrow_up");
+            mySpriteTexture2 = Content.Load<Texture2D>("arrow_left");
+            mySpriteTexture3 = Content.Load<Texture2D>("arrow_right");
+            
+            myHPBar = Content.Load<Texture2D>("HPBar");
+
+            Font1 = Content.Load<SpriteFont>("Courier New");
+
+            // The projectile starts centered on the character, with half the window size minus
+            // half its own size, so 800x480 gives (375, 215).
+            mySprite1a1 = new ClassSprite(mySpriteTexturea, new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));            
+            mySprite1l = new ClassSprite(mySpriteTexturel, new Vector2((Window.ClientBounds.Width / 2) - (pcWl/2), (Window.ClientBounds.Height / 2) - (pcHl/2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
+            // The enemy starts with zero velocity, which makes the first Update spawn it on an
+            // edge.
+            mySprite1s1 = new ClassSprite(mySpriteTextures, new Vector2(0,0), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
+        }
+        protected override void UnloadContent()
+        {
+        }
+        protected override void Update(GameTime gameTime)
+        {
+            GamePadState gamePad1State = GamePad.GetState(PlayerIndex.One);
+            if (gamePad1State.Buttons.Back == ButtonState.Pressed) Exit();
+            KeyboardState keyState = Keyboard.GetState();
+            // This chain is one else-if, so only the first held key counts each frame, and Enter
+            // fires only while no arrow key is held.
+            if (keyState.IsKeyDown(Keys.Escape)) Exit();
+        
+            else if (keyState.IsKeyDown(Keys.Up))
+            {
+                    Dir = 1;
+            }
+
+            else if (keyState.IsKeyDown(Keys.Down))
+            {
+                    Dir = 0;
+            }
+
+            else if (keyState.IsKeyDown(Keys.Right))
+            {
+                    Dir = 2;
+            }
+
+            else if (keyState.IsKeyDown(Keys.Left))
+            {
+                    Dir = 3;
+            }
+
+            else if (keyState.IsKeyDown(Keys.Enter))
+            {
+                        // Firing always resets the projectile to the center first, so pressing
+                        // Enter again restarts the shot.
+                        if (Dir == 0)
+                        {
+                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            mySprite1a1.velocity = new Vector2(0, 10);
+                        }
+
+                        else if (Dir == 1)
+                        {
+                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            mySprite1a1.velocity = new Vector2(0, -10);
+                        }
+
+                        else if (Dir == 2)
+                        {
+                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            mySprite1a1.velocity = new Vector2(10, 0);
+                        }
+
+                        else if (Dir == 3)
+                        {
+                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            mySprite1a1.velocity = new Vector2(-10, 0);
+                        }
+                    
+            }
+            oldState = keyState;
+
+            //random method
+            Random random = new Random();
+
+            //when amongus first shows up
+            if (mySprite1s1.velocity == new Vector2(0, 0))
+            {
+                //randomly throws the astronaut in the game
+                x = random.Next(5);
+
+                //takes to the win screen
+                n--;
+
+                // random.Next(5) returns 0 to 4, and 4 matches no branch, so that roll uses up a
+                // wave with the enemy left still and unseen.
+                if (x == 0)
+                {
+                    //amongus spawns on the bottom of the window
+                    mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), Window.ClientBounds.Height - (pcHs));
+
+                    //makes him come up
+                    mySprite1s1.velocity = new Vector2(0, -2);
+                }
+
+                else if (x == 1)
+                {
+                    //amongus spawns on the top of the window
+                    mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), 0);
+
+                    //makes him go down
+                    mySprite1s1.velocity = new Vector2(0, 2);
+                }
+
+                else if (x == 2)
+                {
+                    //amongus spawns on the right side of the window
+                    mySprite1s1.position = new Vector2(Window.ClientBounds.Width - (pcWs), (Window.ClientBounds.Height / 2) - (pcHs / 2));
+
+                    //makes him go to the left
+                    mySprite1s1.velocity = new Vector2(-2, 0);
+                }
+
+                else if (x == 3)
+                {
+                    //amongus spawns on the left side of the window
+                    mySprite1s1.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (pcHs / 2));
+
+                    //makes him go right
+                    mySprite1s1.velocity = new Vector2(2, 0);
+                }
+
+            }
+
+            // Moving happens before the collision checks, so each check sees this frame's
+            // positions.
+            mySprite1a1.Move();
+            mySprite1s1.Move();
+
+
+            // Stopping the enemy both hides it and triggers a new spawn next frame; as it spawns
+            // away from the character, each hit costs one HP only once.
+            if (mySprite1s1.Collides(mySprite1l))
+            {
+                
+                mySprite1s1.velocity = new Vector2(0, 0);
+                myCurrentHP -= 1;
+            }
+
+            // A hit by the projectile stops both, which hides both until the next spawn and the
+            // next shot.
+            if (mySprite1s1.Collides(mySprite1a1))
+            {
+                mySprite1s1.velocity = new Vector2(0, 0);
+                mySprite1a1.velocity = new Vector2(0, 0);
+            }
+
+            // The wall check looks one step ahead, so the projectile stops just before it would
+            // leave the viewport.
+            if (mySprite1a1.Collides2())
+            {
+                mySprite1a1.velocity = new Vector2(0, 0);
+            }
+            base.Update(gameTime);
+        }
+        protected override void Draw(GameTime gameTime)
+        {
+            GraphicsDevice.Clear(Color.CornflowerBlue);
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.SaveState);
+
+            // Once g is 0, the playfield is no longer drawn, yet Update keeps running.
+            if (g == 1)
+            {
+
+                //if fishbone velocity is not zero
+                //then draw out fishbone
+                if (mySprite1a1.velocity != new Vector2(0, 0))
+                {
+                    //draw fishbone
+                    spriteBatch.Draw(mySprite1a1.texture, mySprite1a1.position, Color.White);
+                }
+
+                //this is the same thing but this is for mimi
+                Rectangle DestRect = new Rectangle((Window.ClientBounds.Width / 2) - (pcWl / 2), (Window.ClientBounds.Height / 2) - (pcHl / 2), pcWl, pcHl);
+
+                // Each arrow sits one pixel beyond the character's edge on the chosen side.
+                if (Dir == 0)
+                {
+                    //this portion is for the mimi animation so if dir = 0,
+                    //which is down, it will draw mimi and then
+                    //the arrow pointing down
+                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
+                    spriteBatch.Draw(mySpriteTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y + 1 + pcHl), Color.White);
+                }
+
+                else if (Dir == 1)
+                {
+                    //this portion is for the mimi animation so if dir = 1, 
+                    //which is up, it will draw mimi and then
+                    //the arrow pointing up
+                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
+                    spriteBatch.Draw(mySpriteTexture1, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y - 1 - pcH), Color.White);
+                    
+                }
+
+                else if (Dir == 3)
+                {
+                    //this portion is for the mimi animation so if dir = 3,
+                    //which is left, it will draw mimi and then
+                    //the arrow pointing left
+                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
+                    spriteBatch.Draw(mySpriteTexture2, new Vector2(DestRect.X - 1 - pcW2, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                }
+
+                else if (Dir == 2)
+                {
+                    //this portion is for the mimi animation so if dir = 2, 
+                    //which is right, it will draw mimi and then
+                    //the arrow pointing right
+                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
+                    spriteBatch.Draw(mySpriteTexture3, new Vector2(DestRect.X + 1 + pcWl, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                }
+
+                //if amonguss velocity is not zero,
+                //then draw out among us
+                if (mySprite1s1.velocity != new Vector2(0, 0))
+                {
+                    spriteBatch.Draw(mySprite1s1.texture, mySprite1s1.position, Color.White);
+                }
+
+                //if fishbone velocity is not zero,
+                //then draw out fishbone
+                if (mySprite1a1.velocity != new Vector2(0, 0))
+                {
+                    spriteBatch.Draw(mySprite1a1.texture, mySprite1a1.position, Color.White);
+                }
+
+                //draws out the health bar and just changes the health points
+                spriteBatch.Draw(myHPBar, new Rectangle(0, 0, myHPBar.Width / 2, 22), new Rectangle(0, 45, myHPBar.Width / 2, 44), Color.Gray);
+                // The green fill is scaled by myCurrentHP out of 5, so 3 HP fills 3/5 of half the
+                // texture width; the double cast keeps 3/5 from becoming 0 in integer division.
+                spriteBatch.Draw(myHPBar, new Rectangle(0, 0, (int)(myHPBar.Width / 2 * (myCurrentHP / (double)5)), 22), new Rectangle(0, 45, myHPBar.Width / 2, 44), Color.Green);
+                // The source rows 0 to 44 and 45 to 89 are two stacked parts of the HP bar
+                // texture; the frame is drawn last so it lies over the fill.
+                spriteBatch.Draw(myHPBar, new Rectangle(0, 0, myHPBar.Width / 2, 22), new Rectangle(0, 0, myHPBar.Width / 2, 44), Color.White);
+
+            }
+
+            // A loss is checked first, and the win test also needs HP above zero, so both messages
+            // never show together.
+            if (myCurrentHP <= 0)
+            {
+                //game turns off
+                g = 0;
+
+                //position of losing screen
+                Vector2 screenCenter = new Vector2(graphics.GraphicsDevice.Viewport.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);
+
+                //the screen message if losing
+                string gameOverString = "YOU LOSE.";
+
+                //characters for losing screen
+                Vector2 stringSize = Font1.MeasureString(gameOverString) / 2f;
+
+                //drawing out the losing screen
+                spriteBatch.DrawString(Font1, gameOverString, screenCenter, Color.Black, 0, stringSize, 3, SpriteEffects.None, 0);
+            }
+
+            // n goes below zero when spawning continues after the end, so this test uses
+            // less-than-or-equal rather than equals.
+            if (n <= 0 && myCurrentHP > 0)
+            {
+                //game turns off
+                g = 0;
+
+                //position of winning screen
+                Vector2 screenCenter = new Vector2(graphics.GraphicsDevice.Viewport.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);
+
+                //the screen message if winning
+                string gameOverString = "YOU WIN.";
+
+                //characters for winning screen
+                Vector2 stringSize = Font1.MeasureString(gameOverString) / 2f;
+
+                //drawing out the winning screen
+                spriteBatch.DrawString(Font1, gameOverString, screenCenter, Color.Black, 0, stringSize, 3, SpriteEffects.None, 0);
+            }
+
+            spriteBatch.End();
+            base.Draw(gameTime);
+        }
+    }
+}
