@@ -132,6 +132,9 @@ namespace WindowsGame1
             }
             oldState = keyState;
 
+            // Once Draw has ended the round (g is 0), nothing spawns, moves or hits any more.
+            if (g == 0) return;
+
             //random method
             Random random = new Random();
 
@@ -220,7 +223,7 @@ namespace WindowsGame1
             GraphicsDevice.Clear(Color.CornflowerBlue);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.SaveState);
 
-            // Once g is 0, the playfield is no longer drawn, yet Update keeps running.
+            // Once g is 0, the playfield is no longer drawn and Update stops the round's play.
             if (g == 1)
             {
 
@@ -318,8 +321,6 @@ namespace WindowsGame1
                 spriteBatch.DrawString(Font1, gameOverString, screenCenter, Color.Black, 0, stringSize, 3, SpriteEffects.None, 0);
             }
 
-            // n goes below zero when spawning continues after the end, so this test uses
-            // less-than-or-equal rather than equals.
             if (n <= 0 && myCurrentHP > 0)
             {
                 //game turns off

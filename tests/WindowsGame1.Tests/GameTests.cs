@@ -161,11 +161,16 @@ namespace WindowsGame1.Tests
         }
 
         [Fact]
-        public void TheLastWaveWins()
+        public void TheLastWaveWinsAndTheRoundStaysWon()
         {
             Set("n", 0);
             game.RunOneFrame();
             Assert.Equal(0, Get<int>("g"));
+
+            int hp = Get<int>("myCurrentHP");
+            Frames(300);
+            Assert.Equal(0, Get<int>("g"));
+            Assert.Equal(hp, Get<int>("myCurrentHP"));
         }
 
         [Fact]
