@@ -137,6 +137,7 @@ namespace WindowsGame1.Tests
         public void TheHPBarFillsItsShareOfTheFrame()
         {
             Set("myCurrentHP", 3);
+            Enemy.velocity = Vector2.Zero; // a stopped enemy is not drawn, so it can't cross the bar's row
             var target = new RenderTarget2D(game.GraphicsDevice, 800, 480);
             game.GraphicsDevice.SetRenderTarget(target);
             typeof(Game1).GetMethod("Draw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(game, new object[] { new GameTime() });
