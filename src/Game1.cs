@@ -202,9 +202,9 @@ namespace WindowsGame1
                 myCurrentHP -= 1;
             }
 
-            // A hit by the projectile stops both, which hides both until the next spawn and the
-            // next shot.
-            if (mySprite1s1.Collides(mySprite1a1))
+            // A hit by the moving projectile stops both, which hides both until the next spawn and
+            // the next shot; a stopped, unseen projectile hits nothing.
+            if (mySprite1a1.velocity != new Vector2(0, 0) && mySprite1s1.Collides(mySprite1a1))
             {
                 mySprite1s1.velocity = new Vector2(0, 0);
                 mySprite1a1.velocity = new Vector2(0, 0);

@@ -117,6 +117,10 @@ namespace WindowsGame1.Tests
             game.RunOneFrame();
             Assert.Equal(Vector2.Zero, Enemy.velocity);
             Assert.Equal(Vector2.Zero, Projectile.velocity);
+
+            Enemy.velocity = new Vector2(2, 0); // the next enemy walks over the stopped, unseen projectile
+            game.RunOneFrame();
+            Assert.Equal(new Vector2(2, 0), Enemy.velocity);
         }
 
         [Fact]
