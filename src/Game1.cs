@@ -78,7 +78,7 @@ namespace WindowsGame1
             if (gamePad1State.Buttons.Back == ButtonState.Pressed) Exit();
             KeyboardState keyState = Keyboard.GetState();
             // This chain is one else-if, so only the first held key counts each frame, and Enter
-            // fires only while no arrow key is held.
+            // fires once as it goes down, only while no arrow key is held.
             if (keyState.IsKeyDown(Keys.Escape)) Exit();
         
             else if (keyState.IsKeyDown(Keys.Up))
@@ -101,7 +101,7 @@ namespace WindowsGame1
                     Dir = 3;
             }
 
-            else if (keyState.IsKeyDown(Keys.Enter))
+            else if (keyState.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter))
             {
                         // Firing always resets the projectile to the center first, so pressing
                         // Enter again restarts the shot.
@@ -142,13 +142,11 @@ namespace WindowsGame1
             if (mySprite1s1.velocity == new Vector2(0, 0))
             {
                 //randomly throws the astronaut in the game
-                x = random.Next(5);
+                x = random.Next(4);
 
                 //takes to the win screen
                 n--;
 
-                // random.Next(5) returns 0 to 4, and 4 matches no branch, so that roll uses up a
-                // wave with the enemy left still and unseen.
                 if (x == 0)
                 {
                     //amongus spawns on the bottom of the window
