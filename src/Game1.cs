@@ -11,7 +11,7 @@ namespace WindowsGame1
 {
     /// <summary>
     /// Runs the game loop: Update moves the projectile and one enemy at a time and counts waves,
-    /// and Draw also ends the round by setting g to 0 on a win or loss.
+    /// and Draw also ends the round by setting gameState to 0 on a win or loss.
     /// </summary>
     public class Game1 : Microsoft.Xna.Framework.Game
     {
@@ -31,10 +31,10 @@ namespace WindowsGame1
         int myCurrentHP = 5, pcWl = 139, pcHl = 139, pcWs = 87, pcHs = 85;
         int pcWa = 50, pcHa = 50, pcW = 50, pcH = 34, pcW2 = 34, pcH2 = 50;
         /// <summary>
-        /// Dir is 0 down, 1 up, 2 right, 3 left; g is 1 while playing; n counts the waves still to
-        /// spawn; x holds the last random spawn side.
+        /// Dir is 0 down, 1 up, 2 right, 3 left; gameState is 1 while playing; wavesLeft counts the
+        /// waves still to spawn; spawnSide holds the last random spawn side.
         /// </summary>
-        int Dir = 3, g = 1, n = 20 , x =0;
+        int Dir = 3, gameState = 1, wavesLeft = 20 , spawnSide =0;
         public Game1() 
         {
             graphics = new GraphicsDeviceManager(this);
@@ -132,8 +132,9 @@ namespace WindowsGame1
             }
             oldState = keyState;
 
-            // Once Draw has ended the round (g is 0), nothing spawns, moves or hits any more.
-            if (g == 0) return;
+            // Once Draw has ended the round (gameState is 0), nothing spawns, moves or hits any
+            // more.
+            if (gameState == 0) return;
 
             //random method
             Random random = new Random();
@@ -142,12 +143,12 @@ namespace WindowsGame1
             if (mySprite1s1.velocity == new Vector2(0, 0))
             {
                 //randomly throws the astronaut in the game
-                x = random.Next(4);
+                spawnSide = random.Next(4);
 
                 //takes to the win screen
-                n--;
+                wavesLeft--;
 
-                if (x == 0)
+                if (spawnSide == 0)
                 {
                     //amongus spawns on the bottom of the window
                     mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), Window.ClientBounds.Height - (pcHs));
@@ -156,7 +157,7 @@ namespace WindowsGame1
                     mySprite1s1.velocity = new Vector2(0, -2);
                 }
 
-                else if (x == 1)
+                else if (spawnSide == 1)
                 {
                     //amongus spawns on the top of the window
                     mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), 0);
@@ -165,7 +166,7 @@ namespace WindowsGame1
                     mySprite1s1.velocity = new Vector2(0, 2);
                 }
 
-                else if (x == 2)
+                else if (spawnSide == 2)
                 {
                     //amongus spawns on the right side of the window
                     mySprite1s1.position = new Vector2(Window.ClientBounds.Width - (pcWs), (Window.ClientBounds.Height / 2) - (pcHs / 2));
@@ -174,7 +175,7 @@ namespace WindowsGame1
                     mySprite1s1.velocity = new Vector2(-2, 0);
                 }
 
-                else if (x == 3)
+                else if (spawnSide == 3)
                 {
                     //amongus spawns on the left side of the window
                     mySprite1s1.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (pcHs / 2));
@@ -221,8 +222,9 @@ namespace WindowsGame1
             GraphicsDevice.Clear(Color.CornflowerBlue);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.SaveState);
 
-            // Once g is 0, the playfield is no longer drawn and Update stops the round's play.
-            if (g == 1)
+            // Once gameState is 0, the playfield is no longer drawn and Update stops the round's
+            // play.
+            if (gameState == 1)
             {
 
                 //if fishbone velocity is not zero
@@ -304,7 +306,7 @@ namespace WindowsGame1
             if (myCurrentHP <= 0)
             {
                 //game turns off
-                g = 0;
+                gameState = 0;
 
                 //position of losing screen
                 Vector2 screenCenter = new Vector2(graphics.GraphicsDevice.Viewport.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);
@@ -319,10 +321,10 @@ namespace WindowsGame1
                 spriteBatch.DrawString(Font1, gameOverString, screenCenter, Color.Black, 0, stringSize, 3, SpriteEffects.None, 0);
             }
 
-            if (n <= 0 && myCurrentHP > 0)
+            if (wavesLeft <= 0 && myCurrentHP > 0)
             {
                 //game turns off
-                g = 0;
+                gameState = 0;
 
                 //position of winning screen
                 Vector2 screenCenter = new Vector2(graphics.GraphicsDevice.Viewport.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);

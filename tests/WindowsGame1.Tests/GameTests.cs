@@ -60,7 +60,7 @@ namespace WindowsGame1.Tests
             Assert.Equal(139, character.texture.Width);
             Assert.Equal(new Vector2(400 - 139 / 2, 240 - 139 / 2), character.position);
             Assert.Equal(5, Get<int>("myCurrentHP"));
-            Assert.Equal(19, Get<int>("n"));
+            Assert.Equal(19, Get<int>("wavesLeft"));
         }
 
         [Fact]
@@ -93,14 +93,14 @@ namespace WindowsGame1.Tests
         public void AStoppedEnemySpawnsOnAnEdgeWalkingToTheCentreAndUsesAWave()
         {
             Enemy.velocity = Vector2.Zero;
-            int n = Get<int>("n"), frames = 0;
+            int wavesLeft = Get<int>("wavesLeft"), frames = 0;
             while (Enemy.velocity == Vector2.Zero && frames < 50)
             {
                 game.RunOneFrame();
                 frames++;
             }
 
-            Assert.Equal(n - frames, Get<int>("n"));
+            Assert.Equal(wavesLeft - frames, Get<int>("wavesLeft"));
             Assert.Equal(2, Enemy.velocity.Length());
             Vector2 spawn = Enemy.position - Enemy.velocity;
             Assert.True(spawn.X == 0 || spawn.Y == 0 || spawn.X + 87 == 800 || spawn.Y + 85 == 480, $"spawned at {spawn}");
@@ -128,13 +128,13 @@ namespace WindowsGame1.Tests
         {
             Enemy.position = new Vector2(331 - 87 - 1, 171);
             Enemy.velocity = new Vector2(2, 0);
-            int n = Get<int>("n");
+            int wavesLeft = Get<int>("wavesLeft");
             game.RunOneFrame();
             Assert.Equal(4, Get<int>("myCurrentHP"));
             Assert.Equal(Vector2.Zero, Enemy.velocity);
 
             game.RunOneFrame();
-            Assert.Equal(n - 1, Get<int>("n"));
+            Assert.Equal(wavesLeft - 1, Get<int>("wavesLeft"));
         }
 
         [Fact]
@@ -162,19 +162,19 @@ namespace WindowsGame1.Tests
         {
             Set("myCurrentHP", 0);
             game.RunOneFrame();
-            Assert.Equal(0, Get<int>("g"));
+            Assert.Equal(0, Get<int>("gameState"));
         }
 
         [Fact]
         public void TheLastWaveWinsAndTheRoundStaysWon()
         {
-            Set("n", 0);
+            Set("wavesLeft", 0);
             game.RunOneFrame();
-            Assert.Equal(0, Get<int>("g"));
+            Assert.Equal(0, Get<int>("gameState"));
 
             int hp = Get<int>("myCurrentHP");
             Frames(300);
-            Assert.Equal(0, Get<int>("g"));
+            Assert.Equal(0, Get<int>("gameState"));
             Assert.Equal(hp, Get<int>("myCurrentHP"));
         }
 
