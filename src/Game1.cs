@@ -17,12 +17,12 @@ namespace WindowsGame1
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
-        ClassSprite mySprite1l;
-        ClassSprite mySprite1s1;
-        ClassSprite mySprite1a1;
+        ClassSprite myCharacter;
+        ClassSprite myEnemy;
+        ClassSprite myProjectile;
         SpriteFont Font1;
-        Texture2D mySpriteTexturea, mySpriteTexturel, mySpriteTextures, myHPBar;
-        Texture2D mySpriteTexture, mySpriteTexture1, mySpriteTexture2, mySpriteTexture3;
+        Texture2D myProjectileTexture, myCharacterTexture, myEnemyTexture, myHPBar;
+        Texture2D myArrowDownTexture, myArrowUpTexture, myArrowLeftTexture, myArrowRightTexture;
         KeyboardState oldState;
         /// <summary>
         /// The pc values are texture sizes in pixels, used only to center sprites and place arrows;
@@ -48,14 +48,14 @@ namespace WindowsGame1
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            mySpriteTexturea = Content.Load<Texture2D>("fishbone");
-            mySpriteTexturel = Content.Load<Texture2D>("MIMI");
-            mySpriteTextures = Content.Load<Texture2D>("SMALL");
+            myProjectileTexture = Content.Load<Texture2D>("fishbone");
+            myCharacterTexture = Content.Load<Texture2D>("MIMI");
+            myEnemyTexture = Content.Load<Texture2D>("SMALL");
 
-            mySpriteTexture = Content.Load<Texture2D>("arrow_down");
-            mySpriteTexture1 = Content.Load<Texture2D>("arrow_up");
-            mySpriteTexture2 = Content.Load<Texture2D>("arrow_left");
-            mySpriteTexture3 = Content.Load<Texture2D>("arrow_right");
+            myArrowDownTexture = Content.Load<Texture2D>("arrow_down");
+            myArrowUpTexture = Content.Load<Texture2D>("arrow_up");
+            myArrowLeftTexture = Content.Load<Texture2D>("arrow_left");
+            myArrowRightTexture = Content.Load<Texture2D>("arrow_right");
             
             myHPBar = Content.Load<Texture2D>("HPBar");
 
@@ -63,11 +63,11 @@ namespace WindowsGame1
 
             // The projectile starts centered on the character, with half the window size minus
             // half its own size, so 800x480 gives (375, 215).
-            mySprite1a1 = new ClassSprite(mySpriteTexturea, new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));            
-            mySprite1l = new ClassSprite(mySpriteTexturel, new Vector2((Window.ClientBounds.Width / 2) - (pcWl/2), (Window.ClientBounds.Height / 2) - (pcHl/2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
+            myProjectile = new ClassSprite(myProjectileTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));            
+            myCharacter = new ClassSprite(myCharacterTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcWl/2), (Window.ClientBounds.Height / 2) - (pcHl/2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
             // The enemy starts with zero velocity, which makes the first Update spawn it on an
             // edge.
-            mySprite1s1 = new ClassSprite(mySpriteTextures, new Vector2(0,0), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
+            myEnemy = new ClassSprite(myEnemyTexture, new Vector2(0,0), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
         }
         protected override void UnloadContent()
         {
@@ -107,26 +107,26 @@ namespace WindowsGame1
                         // Enter again restarts the shot.
                         if (Dir == 0)
                         {
-                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
-                            mySprite1a1.velocity = new Vector2(0, 10);
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.velocity = new Vector2(0, 10);
                         }
 
                         else if (Dir == 1)
                         {
-                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
-                            mySprite1a1.velocity = new Vector2(0, -10);
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.velocity = new Vector2(0, -10);
                         }
 
                         else if (Dir == 2)
                         {
-                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
-                            mySprite1a1.velocity = new Vector2(10, 0);
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.velocity = new Vector2(10, 0);
                         }
 
                         else if (Dir == 3)
                         {
-                            mySprite1a1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
-                            mySprite1a1.velocity = new Vector2(-10, 0);
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.velocity = new Vector2(-10, 0);
                         }
                     
             }
@@ -140,7 +140,7 @@ namespace WindowsGame1
             Random random = new Random();
 
             //when amongus first shows up
-            if (mySprite1s1.velocity == new Vector2(0, 0))
+            if (myEnemy.velocity == new Vector2(0, 0))
             {
                 //randomly throws the astronaut in the game
                 spawnSide = random.Next(4);
@@ -151,69 +151,69 @@ namespace WindowsGame1
                 if (spawnSide == 0)
                 {
                     //amongus spawns on the bottom of the window
-                    mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), Window.ClientBounds.Height - (pcHs));
+                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), Window.ClientBounds.Height - (pcHs));
 
                     //makes him come up
-                    mySprite1s1.velocity = new Vector2(0, -2);
+                    myEnemy.velocity = new Vector2(0, -2);
                 }
 
                 else if (spawnSide == 1)
                 {
                     //amongus spawns on the top of the window
-                    mySprite1s1.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), 0);
+                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), 0);
 
                     //makes him go down
-                    mySprite1s1.velocity = new Vector2(0, 2);
+                    myEnemy.velocity = new Vector2(0, 2);
                 }
 
                 else if (spawnSide == 2)
                 {
                     //amongus spawns on the right side of the window
-                    mySprite1s1.position = new Vector2(Window.ClientBounds.Width - (pcWs), (Window.ClientBounds.Height / 2) - (pcHs / 2));
+                    myEnemy.position = new Vector2(Window.ClientBounds.Width - (pcWs), (Window.ClientBounds.Height / 2) - (pcHs / 2));
 
                     //makes him go to the left
-                    mySprite1s1.velocity = new Vector2(-2, 0);
+                    myEnemy.velocity = new Vector2(-2, 0);
                 }
 
                 else if (spawnSide == 3)
                 {
                     //amongus spawns on the left side of the window
-                    mySprite1s1.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (pcHs / 2));
+                    myEnemy.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (pcHs / 2));
 
                     //makes him go right
-                    mySprite1s1.velocity = new Vector2(2, 0);
+                    myEnemy.velocity = new Vector2(2, 0);
                 }
 
             }
 
             // Moving happens before the collision checks, so each check sees this frame's
             // positions.
-            mySprite1a1.Move();
-            mySprite1s1.Move();
+            myProjectile.Move();
+            myEnemy.Move();
 
 
             // Stopping the enemy both hides it and triggers a new spawn next frame; as it spawns
             // away from the character, each hit costs one HP only once.
-            if (mySprite1s1.Collides(mySprite1l))
+            if (myEnemy.Collides(myCharacter))
             {
                 
-                mySprite1s1.velocity = new Vector2(0, 0);
+                myEnemy.velocity = new Vector2(0, 0);
                 myCurrentHP -= 1;
             }
 
             // A hit by the moving projectile stops both, which hides both until the next spawn and
             // the next shot; a stopped, unseen projectile hits nothing.
-            if (mySprite1a1.velocity != new Vector2(0, 0) && mySprite1s1.Collides(mySprite1a1))
+            if (myProjectile.velocity != new Vector2(0, 0) && myEnemy.Collides(myProjectile))
             {
-                mySprite1s1.velocity = new Vector2(0, 0);
-                mySprite1a1.velocity = new Vector2(0, 0);
+                myEnemy.velocity = new Vector2(0, 0);
+                myProjectile.velocity = new Vector2(0, 0);
             }
 
             // The wall check looks one step ahead, so the projectile stops just before it would
             // leave the viewport.
-            if (mySprite1a1.Collides2())
+            if (myProjectile.Collides2())
             {
-                mySprite1a1.velocity = new Vector2(0, 0);
+                myProjectile.velocity = new Vector2(0, 0);
             }
             base.Update(gameTime);
         }
@@ -229,10 +229,10 @@ namespace WindowsGame1
 
                 //if fishbone velocity is not zero
                 //then draw out fishbone
-                if (mySprite1a1.velocity != new Vector2(0, 0))
+                if (myProjectile.velocity != new Vector2(0, 0))
                 {
                     //draw fishbone
-                    spriteBatch.Draw(mySprite1a1.texture, mySprite1a1.position, Color.White);
+                    spriteBatch.Draw(myProjectile.texture, myProjectile.position, Color.White);
                 }
 
                 //this is the same thing but this is for mimi
@@ -244,8 +244,8 @@ namespace WindowsGame1
                     //this portion is for the mimi animation so if dir = 0,
                     //which is down, it will draw mimi and then
                     //the arrow pointing down
-                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
-                    spriteBatch.Draw(mySpriteTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y + 1 + pcHl), Color.White);
+                    spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
+                    spriteBatch.Draw(myArrowDownTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y + 1 + pcHl), Color.White);
                 }
 
                 else if (Dir == 1)
@@ -253,8 +253,8 @@ namespace WindowsGame1
                     //this portion is for the mimi animation so if dir = 1, 
                     //which is up, it will draw mimi and then
                     //the arrow pointing up
-                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
-                    spriteBatch.Draw(mySpriteTexture1, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y - 1 - pcH), Color.White);
+                    spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
+                    spriteBatch.Draw(myArrowUpTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y - 1 - pcH), Color.White);
                     
                 }
 
@@ -263,8 +263,8 @@ namespace WindowsGame1
                     //this portion is for the mimi animation so if dir = 3,
                     //which is left, it will draw mimi and then
                     //the arrow pointing left
-                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
-                    spriteBatch.Draw(mySpriteTexture2, new Vector2(DestRect.X - 1 - pcW2, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                    spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
+                    spriteBatch.Draw(myArrowLeftTexture, new Vector2(DestRect.X - 1 - pcW2, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
                 }
 
                 else if (Dir == 2)
@@ -272,22 +272,22 @@ namespace WindowsGame1
                     //this portion is for the mimi animation so if dir = 2, 
                     //which is right, it will draw mimi and then
                     //the arrow pointing right
-                    spriteBatch.Draw(mySprite1l.texture, DestRect, Color.White);
-                    spriteBatch.Draw(mySpriteTexture3, new Vector2(DestRect.X + 1 + pcWl, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                    spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
+                    spriteBatch.Draw(myArrowRightTexture, new Vector2(DestRect.X + 1 + pcWl, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
                 }
 
                 //if amonguss velocity is not zero,
                 //then draw out among us
-                if (mySprite1s1.velocity != new Vector2(0, 0))
+                if (myEnemy.velocity != new Vector2(0, 0))
                 {
-                    spriteBatch.Draw(mySprite1s1.texture, mySprite1s1.position, Color.White);
+                    spriteBatch.Draw(myEnemy.texture, myEnemy.position, Color.White);
                 }
 
                 //if fishbone velocity is not zero,
                 //then draw out fishbone
-                if (mySprite1a1.velocity != new Vector2(0, 0))
+                if (myProjectile.velocity != new Vector2(0, 0))
                 {
-                    spriteBatch.Draw(mySprite1a1.texture, mySprite1a1.position, Color.White);
+                    spriteBatch.Draw(myProjectile.texture, myProjectile.position, Color.White);
                 }
 
                 //draws out the health bar and just changes the health points

@@ -50,13 +50,13 @@ namespace WindowsGame1.Tests
             for (int i = 0; i < count; i++) game.RunOneFrame();
         }
 
-        ClassSprite Projectile => Get<ClassSprite>("mySprite1a1");
-        ClassSprite Enemy => Get<ClassSprite>("mySprite1s1");
+        ClassSprite Projectile => Get<ClassSprite>("myProjectile");
+        ClassSprite Enemy => Get<ClassSprite>("myEnemy");
 
         [Fact]
         public void StartLoadsContentCentresTheCharacterAndCountsTheFirstWave()
         {
-            ClassSprite character = Get<ClassSprite>("mySprite1l");
+            ClassSprite character = Get<ClassSprite>("myCharacter");
             Assert.Equal(139, character.texture.Width);
             Assert.Equal(new Vector2(400 - 139 / 2, 240 - 139 / 2), character.position);
             Assert.Equal(5, Get<int>("myCurrentHP"));
