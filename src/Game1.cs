@@ -25,11 +25,12 @@ namespace WindowsGame1
         Texture2D myArrowDownTexture, myArrowUpTexture, myArrowLeftTexture, myArrowRightTexture;
         KeyboardState oldState;
         /// <summary>
-        /// The pc values are texture sizes in pixels, used only to center sprites and place arrows;
-        /// they must match the loaded images or centering drifts.
+        /// The width and height values are texture sizes in pixels (the arrow ones for the up and
+        /// down arrows, the side arrow ones for left and right), used only to center sprites and
+        /// place arrows; they must match the loaded images or centering drifts.
         /// </summary>
-        int myCurrentHP = 5, pcWl = 139, pcHl = 139, pcWs = 87, pcHs = 85;
-        int pcWa = 50, pcHa = 50, pcW = 50, pcH = 34, pcW2 = 34, pcH2 = 50;
+        int myCurrentHP = 5, characterWidth = 139, characterHeight = 139, enemyWidth = 87, enemyHeight = 85;
+        int projectileWidth = 50, projectileHeight = 50, arrowWidth = 50, arrowHeight = 34, sideArrowWidth = 34, sideArrowHeight = 50;
         /// <summary>
         /// Dir is 0 down, 1 up, 2 right, 3 left; gameState is 1 while playing; wavesLeft counts the
         /// waves still to spawn; spawnSide holds the last random spawn side.
@@ -63,8 +64,8 @@ namespace WindowsGame1
 
             // The projectile starts centered on the character, with half the window size minus
             // half its own size, so 800x480 gives (375, 215).
-            myProjectile = new ClassSprite(myProjectileTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));            
-            myCharacter = new ClassSprite(myCharacterTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcWl/2), (Window.ClientBounds.Height / 2) - (pcHl/2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
+            myProjectile = new ClassSprite(myProjectileTexture, new Vector2((Window.ClientBounds.Width / 2) - (projectileWidth / 2), (Window.ClientBounds.Height / 2) - (projectileHeight / 2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));            
+            myCharacter = new ClassSprite(myCharacterTexture, new Vector2((Window.ClientBounds.Width / 2) - (characterWidth/2), (Window.ClientBounds.Height / 2) - (characterHeight/2)), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
             // The enemy starts with zero velocity, which makes the first Update spawn it on an
             // edge.
             myEnemy = new ClassSprite(myEnemyTexture, new Vector2(0,0), new Vector2(graphics.GraphicsDevice.Viewport.Width, graphics.GraphicsDevice.Viewport.Height));
@@ -107,25 +108,25 @@ namespace WindowsGame1
                         // Enter again restarts the shot.
                         if (Dir == 0)
                         {
-                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (projectileWidth / 2), (Window.ClientBounds.Height / 2) - (projectileHeight / 2));
                             myProjectile.velocity = new Vector2(0, 10);
                         }
 
                         else if (Dir == 1)
                         {
-                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (projectileWidth / 2), (Window.ClientBounds.Height / 2) - (projectileHeight / 2));
                             myProjectile.velocity = new Vector2(0, -10);
                         }
 
                         else if (Dir == 2)
                         {
-                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (projectileWidth / 2), (Window.ClientBounds.Height / 2) - (projectileHeight / 2));
                             myProjectile.velocity = new Vector2(10, 0);
                         }
 
                         else if (Dir == 3)
                         {
-                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWa / 2), (Window.ClientBounds.Height / 2) - (pcHa / 2));
+                            myProjectile.position = new Vector2((Window.ClientBounds.Width / 2) - (projectileWidth / 2), (Window.ClientBounds.Height / 2) - (projectileHeight / 2));
                             myProjectile.velocity = new Vector2(-10, 0);
                         }
                     
@@ -151,7 +152,7 @@ namespace WindowsGame1
                 if (spawnSide == 0)
                 {
                     //amongus spawns on the bottom of the window
-                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), Window.ClientBounds.Height - (pcHs));
+                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (enemyWidth / 2), Window.ClientBounds.Height - (enemyHeight));
 
                     //makes him come up
                     myEnemy.velocity = new Vector2(0, -2);
@@ -160,7 +161,7 @@ namespace WindowsGame1
                 else if (spawnSide == 1)
                 {
                     //amongus spawns on the top of the window
-                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (pcWs / 2), 0);
+                    myEnemy.position = new Vector2((Window.ClientBounds.Width / 2) - (enemyWidth / 2), 0);
 
                     //makes him go down
                     myEnemy.velocity = new Vector2(0, 2);
@@ -169,7 +170,7 @@ namespace WindowsGame1
                 else if (spawnSide == 2)
                 {
                     //amongus spawns on the right side of the window
-                    myEnemy.position = new Vector2(Window.ClientBounds.Width - (pcWs), (Window.ClientBounds.Height / 2) - (pcHs / 2));
+                    myEnemy.position = new Vector2(Window.ClientBounds.Width - (enemyWidth), (Window.ClientBounds.Height / 2) - (enemyHeight / 2));
 
                     //makes him go to the left
                     myEnemy.velocity = new Vector2(-2, 0);
@@ -178,7 +179,7 @@ namespace WindowsGame1
                 else if (spawnSide == 3)
                 {
                     //amongus spawns on the left side of the window
-                    myEnemy.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (pcHs / 2));
+                    myEnemy.position = new Vector2(0, (Window.ClientBounds.Height / 2) - (enemyHeight / 2));
 
                     //makes him go right
                     myEnemy.velocity = new Vector2(2, 0);
@@ -236,7 +237,7 @@ namespace WindowsGame1
                 }
 
                 //this is the same thing but this is for mimi
-                Rectangle DestRect = new Rectangle((Window.ClientBounds.Width / 2) - (pcWl / 2), (Window.ClientBounds.Height / 2) - (pcHl / 2), pcWl, pcHl);
+                Rectangle DestRect = new Rectangle((Window.ClientBounds.Width / 2) - (characterWidth / 2), (Window.ClientBounds.Height / 2) - (characterHeight / 2), characterWidth, characterHeight);
 
                 // Each arrow sits one pixel beyond the character's edge on the chosen side.
                 if (Dir == 0)
@@ -245,7 +246,7 @@ namespace WindowsGame1
                     //which is down, it will draw mimi and then
                     //the arrow pointing down
                     spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
-                    spriteBatch.Draw(myArrowDownTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y + 1 + pcHl), Color.White);
+                    spriteBatch.Draw(myArrowDownTexture, new Vector2((Window.ClientBounds.Width / 2) - (arrowWidth / 2), DestRect.Y + 1 + characterHeight), Color.White);
                 }
 
                 else if (Dir == 1)
@@ -254,7 +255,7 @@ namespace WindowsGame1
                     //which is up, it will draw mimi and then
                     //the arrow pointing up
                     spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
-                    spriteBatch.Draw(myArrowUpTexture, new Vector2((Window.ClientBounds.Width / 2) - (pcW / 2), DestRect.Y - 1 - pcH), Color.White);
+                    spriteBatch.Draw(myArrowUpTexture, new Vector2((Window.ClientBounds.Width / 2) - (arrowWidth / 2), DestRect.Y - 1 - arrowHeight), Color.White);
                     
                 }
 
@@ -264,7 +265,7 @@ namespace WindowsGame1
                     //which is left, it will draw mimi and then
                     //the arrow pointing left
                     spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
-                    spriteBatch.Draw(myArrowLeftTexture, new Vector2(DestRect.X - 1 - pcW2, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                    spriteBatch.Draw(myArrowLeftTexture, new Vector2(DestRect.X - 1 - sideArrowWidth, (Window.ClientBounds.Height / 2) - (sideArrowHeight / 2)), Color.White);
                 }
 
                 else if (Dir == 2)
@@ -273,7 +274,7 @@ namespace WindowsGame1
                     //which is right, it will draw mimi and then
                     //the arrow pointing right
                     spriteBatch.Draw(myCharacter.texture, DestRect, Color.White);
-                    spriteBatch.Draw(myArrowRightTexture, new Vector2(DestRect.X + 1 + pcWl, (Window.ClientBounds.Height / 2) - (pcH2 / 2)), Color.White);
+                    spriteBatch.Draw(myArrowRightTexture, new Vector2(DestRect.X + 1 + characterWidth, (Window.ClientBounds.Height / 2) - (sideArrowHeight / 2)), Color.White);
                 }
 
                 //if amonguss velocity is not zero,
