@@ -12,7 +12,7 @@ namespace WindowsGame1
         Vector2 screenSize;
 
         /// <summary>
-        /// screenSize is only used by Collides2 and should be the viewport size in pixels.
+        /// screenSize is only used by CollidesWithWall and should be the viewport size in pixels.
         /// </summary>
         public ClassSprite(Texture2D texture, Vector2 position, Vector2 screenSize)
         {
@@ -37,7 +37,7 @@ namespace WindowsGame1
         }
 
         //for wall collision
-        public bool Collides2()
+        public bool CollidesWithWall()
         {
             // Tests the next position, position plus velocity, against the screen bounds, so a
             // stopped sprite already past an edge still reports a hit.

@@ -212,7 +212,7 @@ namespace WindowsGame1
 
             // The wall check looks one step ahead, so the projectile stops just before it would
             // leave the viewport.
-            if (myProjectile.Collides2())
+            if (myProjectile.CollidesWithWall())
             {
                 myProjectile.velocity = new Vector2(0, 0);
             }

@@ -199,7 +199,7 @@ namespace WindowsGame1.Tests
         }
 
         [Fact]
-        public void Collides2WhenTheNextStepPassesAnyEdge()
+        public void CollidesWithWallWhenTheNextStepPassesAnyEdge()
         {
             var texture = new Texture2D(game.GraphicsDevice, 10, 10);
             var screen = new Vector2(100, 100);
@@ -207,11 +207,11 @@ namespace WindowsGame1.Tests
                 (new Vector2(0, 50), new Vector2(-1, 0)), (new Vector2(50, 0), new Vector2(0, -1)),
                 (new Vector2(90, 50), new Vector2(1, 0)), (new Vector2(50, 90), new Vector2(0, 1)) })
             {
-                Assert.True(new ClassSprite(texture, position, screen) { velocity = velocity }.Collides2(), $"{position} {velocity}");
+                Assert.True(new ClassSprite(texture, position, screen) { velocity = velocity }.CollidesWithWall(), $"{position} {velocity}");
             }
 
-            Assert.False(new ClassSprite(texture, new Vector2(90, 90), screen).Collides2());
-            Assert.False(new ClassSprite(texture, new Vector2(45, 45), screen) { velocity = new Vector2(1, 1) }.Collides2());
+            Assert.False(new ClassSprite(texture, new Vector2(90, 90), screen).CollidesWithWall());
+            Assert.False(new ClassSprite(texture, new Vector2(45, 45), screen) { velocity = new Vector2(1, 1) }.CollidesWithWall());
         }
     }
 }
